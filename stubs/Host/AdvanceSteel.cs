@@ -247,7 +247,7 @@ namespace Autodesk.AdvanceSteel.Modelling
         internal static double[] Size(string profName)
         {
             if (sizes == null)
-                sizes = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(Profiles).Assembly.Location), "profiles.txt"))
+                sizes = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "profiles.txt"))
                     .Select(l => l.Split(';')).Where(f => f.Length == 4)
                     .ToDictionary(f => f[0] + "#@§@#" + f[1], f => new[] { double.Parse(f[2], System.Globalization.CultureInfo.InvariantCulture), double.Parse(f[3], System.Globalization.CultureInfo.InvariantCulture) });
             return sizes.TryGetValue(profName, out var size) ? size : null;

@@ -76,7 +76,7 @@ namespace Host
         static void LoadParts()
         {
             if (commands != null) return;
-            string folder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
             types = Parts.Select(p => Assembly.LoadFrom(Path.Combine(folder, p + ".dll"))).SelectMany(a => a.GetTypes()).ToList();
             commands = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
             foreach (var method in types.SelectMany(t => t.GetMethods()))

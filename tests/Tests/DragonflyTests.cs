@@ -1,0 +1,53 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests
+{
+    public class DragonflyTests
+    {
+        static string[] Opened(string output) =>
+            Regex.Matches(output, @"Opened .*[/\\](\w+\.dwg)").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
+
+        [Fact]
+        public void OpensTheDetailDrawingsWrittenWithinTheTimeFlownBack()
+        {
+            using (var session = new Session())
+            {
+                string model = session.File("Model.dwg");
+                session.File("Model/Details/new1.dwg");
+                session.File("Model/Details/new2.dwg");
+                session.File("Model/Details/old.dwg", DateTime.Now.AddHours(-2));
+                session.File("Model/Details/notes.txt");
+
+                Assert.Equal(new[] { "new1.dwg", "new2.dwg" }, Opened(session.Type(model, "Dragonfly", "00:30")).Skip(1));
+                string output = session.Type(model, "DRAGONFLY", "03:00");
+                Assert.Equal(new[] { "new1.dwg", "new2.dwg", "old.dwg" }, Opened(output).Skip(1));
+                Assert.Contains("Finished Dragonfly looking for associated drawings.", output);
+            }
+        }
+
+        [Fact]
+        public void AnUnsavedDrawingHasNoPathToFlyFrom()
+        {
+            using (var session = new Session())
+            {
+                string output = session.Type(null, "Dragonfly", "");
+                Assert.Contains("Could not resolve the Documents' Path, please save the drawing first", output);
+                Assert.DoesNotContain("Opened", output);
+            }
+        }
+
+        [Fact]
+        public void AModelWithoutDetailsFolderIsReported()
+        {
+            using (var session = new Session())
+            {
+                string output = session.Type(session.File("Model.dwg"), "Dragonfly", "");
+                Assert.Contains("Could not find the Details' Folder. Have the shop drawings been created already?", output);
+                Assert.Single(Opened(output));
+            }
+        }
+    }
+}

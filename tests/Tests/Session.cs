@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>A run of the stand-in host in a new empty folder: typed lines in, the command line's text out.</summary>
+    public sealed class Session : IDisposable
+    {
+        public string Folder { get; } = Path.Combine(Path.GetTempPath(), "session-" + Guid.NewGuid().ToString("N"));
+
+        public Session() { Directory.CreateDirectory(Folder); }
+
+        public string File(string relativePath, DateTime? written = null)
+        {
+            string path = Path.Combine(Folder, relativePath);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            System.IO.File.WriteAllText(path, "");
+            if (written != null) System.IO.File.SetLastWriteTime(path, written.Value);
+            return path;
+        }
+
+        /// <summary>Runs the host on the drawing (null: an unsaved drawing) with the given typed lines.</summary>
+        public string Type(string drawing, params string[] lines)
+        {
+            var output = new StringWriter();
+            Host.Program.Run(drawing, new StringReader(string.Join("\n", lines) + "\n"), output);
+            return output.ToString();
+        }
+
+        public void Dispose() { Directory.Delete(Folder, true); }
+    }
+}
