@@ -8,7 +8,7 @@ namespace Tests
     public class DragonflyTests
     {
         static string[] Opened(string output) =>
-            Regex.Matches(output, @"Opened .*[/\\](\w+\.dwg)").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
+            Regex.Matches(output, @"Opened .*Details[/\\](\w+\.dwg)").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
 
         [Fact]
         public void OpensTheDetailDrawingsWrittenWithinTheTimeFlownBack()
@@ -21,9 +21,9 @@ namespace Tests
                 session.File("Model/Details/old.dwg", DateTime.Now.AddHours(-2));
                 session.File("Model/Details/notes.txt");
 
-                Assert.Equal(new[] { "new1.dwg", "new2.dwg" }, Opened(session.Type(model, "Dragonfly", "00:30")).Skip(1));
+                Assert.Equal(new[] { "new1.dwg", "new2.dwg" }, Opened(session.Type(model, "Dragonfly", "00:30")));
                 string output = session.Type(model, "DRAGONFLY", "03:00");
-                Assert.Equal(new[] { "new1.dwg", "new2.dwg", "old.dwg" }, Opened(output).Skip(1));
+                Assert.Equal(new[] { "new1.dwg", "new2.dwg", "old.dwg" }, Opened(output));
                 Assert.Contains("Finished Dragonfly looking for associated drawings.", output);
             }
         }
@@ -46,7 +46,7 @@ namespace Tests
             {
                 string output = session.Type(session.File("Model.dwg"), "Dragonfly", "");
                 Assert.Contains("Could not find the Details' Folder. Have the shop drawings been created already?", output);
-                Assert.Single(Opened(output));
+                Assert.Empty(Opened(output));
             }
         }
     }
