@@ -98,7 +98,7 @@ namespace Autodesk.AdvanceSteel.CADLink.Database
         internal readonly long Id;
         public ObjectId(IntPtr oldId) { Id = oldId.ToInt64(); }
         public IntPtr AsOldId() => new IntPtr(Id);
-        public string Handle => Id.ToString("X");
+        public string Handle => Autodesk.AutoCAD.DatabaseServices.Database.Get(Id).Handle;
     }
 }
 

@@ -177,10 +177,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         static readonly List<DBObject> objects = new List<DBObject> { null };
         internal static DBObject Get(long id) => id > 0 && id < objects.Count ? objects[(int)id] : null;
+        int handles;
 
+        /// <summary>Ids are unique in the session; handles, as in AutoCAD, in the drawing.</summary>
         internal ObjectId Add(DBObject o)
         {
-            if (o.Database == null) { o.Database = this; o.ObjectId = new ObjectId(new IntPtr(objects.Count)); objects.Add(o); }
+            if (o.Database == null) { o.Database = this; o.ObjectId = new ObjectId(new IntPtr(objects.Count)); o.Handle = (++handles).ToString("X"); objects.Add(o); }
             return o.ObjectId;
         }
 
@@ -218,7 +220,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId ObjectId { get; internal set; }
         public Database Database { get; internal set; }
         internal bool IsErased { get; private set; }
-        internal string Handle => ObjectId.Id.ToString("X");
+        internal string Handle { get; set; }
         public void Erase() { IsErased = true; }
         public void UpgradeOpen() { }
         public void DowngradeOpen() { }
