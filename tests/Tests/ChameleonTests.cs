@@ -1,7 +1,5 @@
 using System.Data.SQLite;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -13,8 +11,9 @@ namespace Tests
         // The model's typed lines: beams with handles 5 and 6, a plate with handle 7 (a new drawing's tables hold 1 to 4).
         static readonly string[] Members = { Beam, Beam1, "0,0,0", "6000,0,0", Beam, Beam2, "0,0,0", "0,0,3000", Plate, "0,0,0 200,0,0 200,300,0 0,300,0", "12" };
 
-        static string[] Opened(string output) =>
-            Regex.Matches(output, @"Opened .*Details[/\\](\w+\.dwg)").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
+        /// <summary>Draws the members, then runs Chameleon with the selection's typed line.</summary>
+        static string Chameleon(Session session, string drawing, string selection) =>
+            session.Type(drawing, Members.Concat(new[] { "Chameleon", selection }).ToArray());
 
         /// <summary>A shop drawings' database as Advance Steel writes it: the members' handles in tObjDimPts' second column.</summary>
         static void Database(Session session, string name, params string[] handles)
@@ -46,8 +45,8 @@ namespace Tests
                 Database(session, "revision_plate_2.db", "7", "5");
                 session.File("Model/Databases/dbDescs.db");
 
-                string output = session.Type(model, Members.Concat(new[] { "Chameleon", "5 7" }).ToArray());
-                Assert.Equal(new[] { "beam1.dwg", "plate.dwg" }, Opened(output));
+                string output = Chameleon(session, model, "5 7");
+                Assert.Equal(new[] { "beam1.dwg", "plate.dwg" }, Session.Opened(output));
                 Assert.Contains("Searching Documentation for Straight Beam & SP No: UB 200x25.4 & ", output);
                 Assert.Contains("Searching Documentation for Plate with SP No: ", output);
                 Assert.Contains("Finished Chameleon looking for associated drawings.", output);
@@ -59,14 +58,14 @@ namespace Tests
         {
             using (var session = new Session())
             {
-                string output = session.Type(null, Members.Concat(new[] { "Chameleon", "5" }).ToArray());
+                string output = Chameleon(session, null, "5");
                 Assert.Contains("Could not resolve the Documents' Path, please save the drawing first and run the shop drawings second.", output);
 
                 session.File("Model/Details/beam1.dwg");
-                output = session.Type(session.File("Model.dwg"), Members.Concat(new[] { "Chameleon", "5" }).ToArray());
+                output = Chameleon(session, session.File("Model.dwg"), "5");
                 Assert.Contains("Could not resolve the Databases' Path, please run or re-run the Details again.", output);
                 Assert.DoesNotContain("Searching Documentation", output);
-                Assert.Empty(Opened(output));
+                Assert.Empty(Session.Opened(output));
             }
         }
 
@@ -76,9 +75,9 @@ namespace Tests
             using (var session = new Session())
             {
                 Database(session, "revision_gone_1.db", "6");
-                string output = session.Type(session.File("Model.dwg"), Members.Concat(new[] { "Chameleon", "6" }).ToArray());
+                string output = Chameleon(session, session.File("Model.dwg"), "6");
                 Assert.Matches(@"Could not open file containing the member: .*Details[/\\]gone\.dwg", output);
-                Assert.Empty(Opened(output));
+                Assert.Empty(Session.Opened(output));
             }
         }
 
@@ -89,8 +88,8 @@ namespace Tests
             {
                 session.File("Model/Details/beam1.dwg");
                 Database(session, "revision_beam1_1.db", "5");
-                string output = session.Type(session.File("Model.dwg"), Members.Concat(new[] { "Chameleon", "" }).ToArray());
-                Assert.Empty(Opened(output));
+                string output = Chameleon(session, session.File("Model.dwg"), "");
+                Assert.Empty(Session.Opened(output));
                 Assert.Contains("Finished Chameleon looking for associated drawings.", output);
             }
         }

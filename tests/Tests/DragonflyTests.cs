@@ -1,15 +1,10 @@
 using System;
-using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
 {
     public class DragonflyTests
     {
-        static string[] Opened(string output) =>
-            Regex.Matches(output, @"Opened .*Details[/\\](\w+\.dwg)").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
-
         [Fact]
         public void OpensTheDetailDrawingsWrittenWithinTheTimeFlownBack()
         {
@@ -21,9 +16,9 @@ namespace Tests
                 session.File("Model/Details/old.dwg", DateTime.Now.AddHours(-2));
                 session.File("Model/Details/notes.txt");
 
-                Assert.Equal(new[] { "new1.dwg", "new2.dwg" }, Opened(session.Type(model, "Dragonfly", "00:30")));
+                Assert.Equal(new[] { "new1.dwg", "new2.dwg" }, Session.Opened(session.Type(model, "Dragonfly", "00:30")));
                 string output = session.Type(model, "DRAGONFLY", "03:00");
-                Assert.Equal(new[] { "new1.dwg", "new2.dwg", "old.dwg" }, Opened(output));
+                Assert.Equal(new[] { "new1.dwg", "new2.dwg", "old.dwg" }, Session.Opened(output));
                 Assert.Contains("Finished Dragonfly looking for associated drawings.", output);
             }
         }
@@ -46,7 +41,7 @@ namespace Tests
             {
                 string output = session.Type(session.File("Model.dwg"), "Dragonfly", "");
                 Assert.Contains("Could not find the Details' Folder. Have the shop drawings been created already?", output);
-                Assert.Empty(Opened(output));
+                Assert.Empty(Session.Opened(output));
             }
         }
     }

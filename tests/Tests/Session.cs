@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -29,6 +31,10 @@ namespace Tests
             Host.Program.Run(drawing, new StringReader(string.Join("\n", lines) + "\n"), output);
             return output.ToString();
         }
+
+        /// <summary>The names of the detail drawings that the output says were opened, sorted.</summary>
+        public static string[] Opened(string output) =>
+            Regex.Matches(output, @"Opened .*Details[/\\](\w+\.dwg)").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
 
         public void Dispose() { Directory.Delete(Folder, true); }
     }
