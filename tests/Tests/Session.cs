@@ -13,13 +13,36 @@ namespace Tests
     {
         public string Folder { get; } = Path.Combine(Path.GetTempPath(), "session-" + Guid.NewGuid().ToString("N"));
 
-        public Session() { Directory.CreateDirectory(Folder); }
+        const string BundleName = "OblaLiaCocoonSuite2025.bundle";
+        readonly string previousFolder = Directory.GetCurrentDirectory();
 
-        public string File(string relativePath, DateTime? written = null)
+        /// <summary>The session's folder is the current one, where the parts' "C:\Program Files\..." paths resolve.</summary>
+        public Session()
+        {
+            Directory.CreateDirectory(Folder);
+            Directory.SetCurrentDirectory(Folder);
+        }
+
+        /// <summary>Copies the repository's bundle folder to where the parts' hard-coded path reads it; returns the copy's path.</summary>
+        public string Bundle()
+        {
+            var repository = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(repository.FullName, BundleName))) repository = repository.Parent;
+            string source = Path.Combine(repository.FullName, BundleName), target = Path.Combine(Folder, "C:/Program Files/Autodesk/ApplicationPlugins", BundleName);
+            foreach (string file in Directory.GetFiles(source, "*.txt", SearchOption.AllDirectories))
+            {
+                string copy = target + file.Substring(source.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                System.IO.File.Copy(file, copy);
+            }
+            return target;
+        }
+
+        public string File(string relativePath, DateTime? written = null, string text = "")
         {
             string path = Path.Combine(Folder, relativePath);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            System.IO.File.WriteAllText(path, "");
+            System.IO.File.WriteAllText(path, text);
             if (written != null) System.IO.File.SetLastWriteTime(path, written.Value);
             return path;
         }
@@ -36,6 +59,10 @@ namespace Tests
         public static string[] Opened(string output) =>
             Regex.Matches(output, @"Opened .*Details[/\\](\w+\.dwg)").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
 
-        public void Dispose() { Directory.Delete(Folder, true); }
+        public void Dispose()
+        {
+            Directory.SetCurrentDirectory(previousFolder);
+            Directory.Delete(Folder, true);
+        }
     }
 }
