@@ -28,14 +28,10 @@ namespace Tests
         {
             var repository = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!Directory.Exists(Path.Combine(repository.FullName, BundleName))) repository = repository.Parent;
-            string source = Path.Combine(repository.FullName, BundleName), target = Path.Combine(Folder, "C:/Program Files/Autodesk/ApplicationPlugins", BundleName);
+            string source = Path.Combine(repository.FullName, BundleName), target = Path.Combine("C:/Program Files/Autodesk/ApplicationPlugins", BundleName);
             foreach (string file in Directory.GetFiles(source, "*.txt", SearchOption.AllDirectories))
-            {
-                string copy = target + file.Substring(source.Length);
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                System.IO.File.Copy(file, copy);
-            }
-            return target;
+                File(target + file.Substring(source.Length), text: System.IO.File.ReadAllText(file));
+            return Path.Combine(Folder, target);
         }
 
         public string File(string relativePath, DateTime? written = null, string text = "")
