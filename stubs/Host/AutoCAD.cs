@@ -207,12 +207,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Transaction StartTransaction() => new Transaction();
     }
 
+    /// <summary>Ended without Commit, it aborts: the objects that it added are erased again.</summary>
     public class Transaction : IDisposable
     {
+        readonly List<DBObject> added = new List<DBObject>();
+        bool committed;
         public DBObject GetObject(ObjectId id, OpenMode mode) => id.Object ?? throw new Runtime.Exception("eNullObjectId");
-        public void AddNewlyCreatedDBObject(DBObject obj, bool add) { }
-        public void Commit() { }
-        public void Dispose() { }
+        public void AddNewlyCreatedDBObject(DBObject obj, bool add) { if (add) added.Add(obj); }
+        public void Commit() { committed = true; }
+        public void Dispose() { if (!committed) added.ForEach(o => o.Erase()); }
     }
 
     public class DBObject
