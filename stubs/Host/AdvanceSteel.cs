@@ -196,15 +196,15 @@ namespace Autodesk.AdvanceSteel.Modelling
         public double Volume => Body()?.MassProperties.Volume ?? 0;
         public Box3d GeomExtents => new Box3d(Body()?.MassProperties.Extents ?? AutoCAD.DatabaseServices.Extents3d.Of(new[] { Start.Acad, End.Acad }));
 
-        /// <summary>The beam's box: along the system line moved by the offsets, the section's width along the z vector.</summary>
+        /// <summary>The beam's box: along the system line moved by the offsets, the section's depth along the z vector.</summary>
         internal AutoCAD.DatabaseServices.Solid3d Body()
         {
             double[] size = Profiles.Size(ProfName);
             if (size == null) return null;
             Acad.Vector3d u = (End.Acad - Start.Acad).Unit;
             Acad.Vector3d w = (zVector.Acad + u * -u.Dot(zVector.Acad)).Unit, v = w.Cross(u);
-            Acad.Point3d corner = Start.Acad + v * (Offsets.x - size[0] / 2) + w * (Offsets.y - size[1] / 2);
-            return new AutoCAD.DatabaseServices.Solid3d(corner, End.Acad - Start.Acad, v * size[0], w * size[1]);
+            Acad.Point3d corner = Start.Acad + v * (Offsets.x - size[1] / 2) + w * (Offsets.y - size[0] / 2);
+            return new AutoCAD.DatabaseServices.Solid3d(corner, End.Acad - Start.Acad, v * size[1], w * size[0]);
         }
 
         public IEnumerable<CADLink.Database.ObjectId> CreateACIS()

@@ -354,7 +354,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             new Point3d(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z)));
     }
 
-    /// <summary>Mass properties of a box of unit density; moments of inertia about the WCS axes.</summary>
+    /// <summary>Mass properties of a box of unit density; moments of inertia about the WCS axes; principal axes: the longest
+    /// edge's first (the smallest moment), then the other edges in the box's order.</summary>
     public class Solid3dMassProperties
     {
         readonly Vector3d[] axes;
@@ -364,7 +365,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Volume = l[0] * l[1] * l[2];
             Centroid = solid.Corner + (solid.Edges[0] + solid.Edges[1] + solid.Edges[2]) * 0.5;
             Extents = Extents3d.Of(solid.Corners);
-            var order = new[] { 0, 1, 2 }.OrderByDescending(i => l[i]).ToArray();
+            int longest = Array.IndexOf(l, l.Max());
+            var order = new[] { longest }.Concat(new[] { 0, 1, 2 }.Where(i => i != longest)).ToArray();
             double Moment(int i) => Volume * (l.Sum(x => x * x) - l[i] * l[i]) / 12;
             axes = order.Select(i => solid.Edges[i].Unit).ToArray();
             axes[2] = axes[0].Cross(axes[1]);
@@ -526,7 +528,7 @@ namespace Autodesk.AutoCAD.EditorInput
         readonly List<ObjectId> ids;
         internal SelectionSet(IEnumerable<ObjectId> ids) { this.ids = ids.ToList(); }
         public int Count => ids.Count;
-        public SelectedObject this[int index] => new SelectedObject(ids[index]);
+        public SelectedObject this[int index] => index < ids.Count ? new SelectedObject(ids[index]) : null;
         public ObjectId[] GetObjectIds() => ids.ToArray();
     }
 
