@@ -32,6 +32,40 @@ namespace Tests
         }
 
         [Fact]
+        public void ABoxOfAListedSectionBecomesABeamAlongItsLongAxisAndAnUnlistedBoxStays()
+        {
+            using (var session = new Session())
+            {
+                session.Bundle();
+                string output = session.Type(null, "CocoonMaker", "", "",
+                    "BOX", "1000,5000,0", "1203,10000,133", "BOX", "0,0,0", "3000,100,77",
+                    "Cocoon", "", "Beams", "No", "", "3", "", "Yes", "ALL", "LIST");
+                var beams = Regex.Matches(output, @"StraightBeam layer Cocoon_Beams profile (.*) start \((.*)\) end \((.*)\)");
+                Assert.Single(beams);
+                Assert.Equal("AS-NZS Universal Beam#@§@#UB 200x25.4", beams[0].Groups[1].Value);
+                Assert.Equal(new[] { "1101.5,10000,66.5", "1101.5,5000,66.5" }, new[] { beams[0].Groups[2].Value, beams[0].Groups[3].Value }.OrderBy(p => p));
+                Assert.Contains("3DSOLID layer Cocoon_Converted extents (1000,5000,0) (1203,10000,133)", output);
+                Assert.Contains("3DSOLID layer Cocoon_NotConverted extents (0,0,0) (3000,100,77)", output);
+                Assert.Contains("Layer Cocoon_Converted colour 3\nLayer Cocoon_NotConverted colour 1\nLayer Cocoon_Beams colour 5\nLayer Cocoon_Plates colour 2", output);
+            }
+        }
+
+        [Theory]
+        [InlineData("Beams", "", "", "", "", "")]
+        [InlineData("Plates", "", "", "")]
+        public void AFlatBoxBecomesAPlateOfItsThickness(params string[] answers)
+        {
+            using (var session = new Session())
+            {
+                session.Bundle();
+                string output = session.Type(null, new[] { "BOX", "0,1000,0", "2000,2400,10", "Cocoon", "" }.Concat(answers).Concat(new[] { "ALL", "LIST" }).ToArray());
+                Assert.Matches(@"Plate layer Cocoon_Plates corners( \((0|2000),(1000|2400),(0|10)\)){4} thickness 10\n", output);
+                Assert.Contains("3DSOLID layer Cocoon_Converted", output);
+                Assert.DoesNotContain("StraightBeam", output);
+            }
+        }
+
+        [Fact]
         public void AnInvalidKeywordOrARefusedNumberIsAskedAgain()
         {
             using (var session = new Session())
