@@ -297,8 +297,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override void TransformBy(Matrix3d m) { transform = m * transform; }
         public override void GetStretchPoints(Point3dCollection points) { points.Add(transform.Apply(Point3d.Origin)); }
         internal override string Describe() =>
-            $"block {Name} at {transform.Apply(Point3d.Origin)} x-axis {transform.Apply(Vector3d.XAxis)} normal {transform.Apply(Vector3d.ZAxis)} text \"" +
-            string.Join("", ((BlockTableRecord)BlockId.Object).Entities.OfType<MText>().Select(t => t.Contents)) + "\"" +
+            $"block {Name} at {transform.Apply(Point3d.Origin)} x-axis {transform.Apply(Vector3d.XAxis)} normal {transform.Apply(Vector3d.ZAxis)} " +
+            string.Join("", ((BlockTableRecord)BlockId.Object).Entities.OfType<MText>().Select(t => $"text \"{t.Contents}\" colour {t.ColorIndex}")) +
             string.Join("", AttributeCollection.Select(a => (AttributeReference)a.Object).Select(a => $" attribute {a.Tag}"));
     }
 
