@@ -247,7 +247,7 @@ namespace Host
             public int FirstPageBitmapIdx { get; set; }
             public int BuildRulePage(int titleId, int bitmapId, int helpId) => Controls.Count;
             public void AddSelectorCustom(int page, string label, string name, Type type, string[] items) => Controls.Add(new Control(label, name, typeof(int), items));
-            public void AddCheckBox(int page, string label, string name) => Controls.Add(new Control(label, name, typeof(int), new[] { "0", "1" }));
+            public void AddCheckBox(int page, string label, string name) => Controls.Add(new Control(label, name, typeof(int), new[] { "Off", "On" }));
             public void AddTextBox(int page, string label, string name, Type type) => Controls.Add(new Control(label, name, type, null));
         }
 
