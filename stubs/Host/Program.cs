@@ -202,7 +202,7 @@ namespace Host
             var blocks = ((BlockTable)document.Database.BlockTableId.Object).Records.Cast<BlockTableRecord>().Where(b => match.IsMatch(b.Name));
             foreach (var block in blocks.ToList())
             {
-                foreach (var reference in document.Database.Entities.OfType<BlockReference>().Where(r => r.BlockId.Equals(block.ObjectId)))
+                foreach (var reference in block.GetBlockReferenceIds(true, true).Select(id => (BlockReference)id.Object))
                     foreach (var definition in block.Entities.OfType<AttributeDefinition>())
                     {
                         if (reference.AttributeCollection.Any(a => ((AttributeReference)a.Object).Tag == definition.Tag)) continue;
