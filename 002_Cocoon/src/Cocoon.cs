@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Collections.Generic;
 using Autodesk.AdvanceSteel.Geometry;
@@ -444,17 +445,17 @@ namespace Cocoon
 
                                             for (int xyz = 0; xyz < sectionArray.Length; xyz++)
                                             {
-                                                double referenceVolume = double.Parse(sectionArrayB[xyz][10]);
-                                                double referenceXMix = double.Parse(sectionArrayB[xyz][2]);
-                                                double referenceYMix = double.Parse(sectionArrayB[xyz][7]);
-                                                double referenceZMix = double.Parse(sectionArrayB[xyz][11]);
-                                                double referenceXGyMix = double.Parse(sectionArrayB[xyz][6]);
-                                                double referenceYGyMix = double.Parse(sectionArrayB[xyz][3]);
-                                                double referenceZGyMix = double.Parse(sectionArrayB[xyz][8]);
-                                                double referenceMainMoment = double.Parse(sectionArrayB[xyz][9]);
-                                                double referenceMaxFlangeThickness = double.Parse(sectionArrayB[xyz][5]);
-                                                double referenceMinFlangeThickness = double.Parse(sectionArrayB[xyz][4]);
-                                                double referenceLength = Math.Sqrt(double.Parse(sectionArrayB[xyz][12]));
+                                                double referenceVolume = double.Parse(sectionArrayB[xyz][10], CultureInfo.InvariantCulture);
+                                                double referenceXMix = double.Parse(sectionArrayB[xyz][2], CultureInfo.InvariantCulture);
+                                                double referenceYMix = double.Parse(sectionArrayB[xyz][7], CultureInfo.InvariantCulture);
+                                                double referenceZMix = double.Parse(sectionArrayB[xyz][11], CultureInfo.InvariantCulture);
+                                                double referenceXGyMix = double.Parse(sectionArrayB[xyz][6], CultureInfo.InvariantCulture);
+                                                double referenceYGyMix = double.Parse(sectionArrayB[xyz][3], CultureInfo.InvariantCulture);
+                                                double referenceZGyMix = double.Parse(sectionArrayB[xyz][8], CultureInfo.InvariantCulture);
+                                                double referenceMainMoment = double.Parse(sectionArrayB[xyz][9], CultureInfo.InvariantCulture);
+                                                double referenceMaxFlangeThickness = double.Parse(sectionArrayB[xyz][5], CultureInfo.InvariantCulture);
+                                                double referenceMinFlangeThickness = double.Parse(sectionArrayB[xyz][4], CultureInfo.InvariantCulture);
+                                                double referenceLength = Math.Sqrt(double.Parse(sectionArrayB[xyz][12], CultureInfo.InvariantCulture));
 
                                                 double referenceVolumeTollerance = tollerance;
                                                 double referenceMomentsOfInertiaXTollerance = tollerance;
@@ -820,17 +821,17 @@ namespace Cocoon
 
                                             for (int xyz = 0; xyz < sectionArray.Length; xyz++)
                                             {
-                                                double referenceVolume = double.Parse(sectionArrayB[xyz][10]);
-                                                double referenceXMix = double.Parse(sectionArrayB[xyz][2]);
-                                                double referenceYMix = double.Parse(sectionArrayB[xyz][7]);
-                                                double referenceZMix = double.Parse(sectionArrayB[xyz][11]);
-                                                double referenceXGyMix = double.Parse(sectionArrayB[xyz][6]);
-                                                double referenceYGyMix = double.Parse(sectionArrayB[xyz][3]);
-                                                double referenceZGyMix = double.Parse(sectionArrayB[xyz][8]);
-                                                double referenceMainMoment = double.Parse(sectionArrayB[xyz][9]);
-                                                double referenceMaxFlangeThickness = double.Parse(sectionArrayB[xyz][5]);
-                                                double referenceMinFlangeThickness = double.Parse(sectionArrayB[xyz][4]);
-                                                double referenceLength = Math.Sqrt(double.Parse(sectionArrayB[xyz][12]));
+                                                double referenceVolume = double.Parse(sectionArrayB[xyz][10], CultureInfo.InvariantCulture);
+                                                double referenceXMix = double.Parse(sectionArrayB[xyz][2], CultureInfo.InvariantCulture);
+                                                double referenceYMix = double.Parse(sectionArrayB[xyz][7], CultureInfo.InvariantCulture);
+                                                double referenceZMix = double.Parse(sectionArrayB[xyz][11], CultureInfo.InvariantCulture);
+                                                double referenceXGyMix = double.Parse(sectionArrayB[xyz][6], CultureInfo.InvariantCulture);
+                                                double referenceYGyMix = double.Parse(sectionArrayB[xyz][3], CultureInfo.InvariantCulture);
+                                                double referenceZGyMix = double.Parse(sectionArrayB[xyz][8], CultureInfo.InvariantCulture);
+                                                double referenceMainMoment = double.Parse(sectionArrayB[xyz][9], CultureInfo.InvariantCulture);
+                                                double referenceMaxFlangeThickness = double.Parse(sectionArrayB[xyz][5], CultureInfo.InvariantCulture);
+                                                double referenceMinFlangeThickness = double.Parse(sectionArrayB[xyz][4], CultureInfo.InvariantCulture);
+                                                double referenceLength = Math.Sqrt(double.Parse(sectionArrayB[xyz][12], CultureInfo.InvariantCulture));
 
                                                 double referenceVolumeTollerance = tollerance;
                                                 double referenceMomentsOfInertiaXTollerance = tollerance;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 
@@ -152,21 +153,21 @@ namespace CocoonMaker
                             { Autodesk.AutoCAD.DatabaseServices.Solid3d objSolid3d = acTrans.GetObject(volfindisobjid, OpenMode.ForRead) as Autodesk.AutoCAD.DatabaseServices.Solid3d;
                                 Autodesk.AutoCAD.DatabaseServices.Solid3dMassProperties MassPrp = objSolid3d.MassProperties;
 
-                                ArrayCache[s][10] = MassPrp.Volume.ToString();
+                                ArrayCache[s][10] = MassPrp.Volume.ToString(CultureInfo.InvariantCulture);
 
-                                ArrayCache[s][2] = MassPrp.MomentsOfIntertia.X.ToString();
-                                ArrayCache[s][7] = MassPrp.MomentsOfIntertia.Y.ToString();
-                                ArrayCache[s][11] = MassPrp.MomentsOfIntertia.Z.ToString();
+                                ArrayCache[s][2] = MassPrp.MomentsOfIntertia.X.ToString(CultureInfo.InvariantCulture);
+                                ArrayCache[s][7] = MassPrp.MomentsOfIntertia.Y.ToString(CultureInfo.InvariantCulture);
+                                ArrayCache[s][11] = MassPrp.MomentsOfIntertia.Z.ToString(CultureInfo.InvariantCulture);
 
-                                ArrayCache[s][6] = MassPrp.RadiiOfGyration.X.ToString();
-                                ArrayCache[s][3] = MassPrp.RadiiOfGyration.Y.ToString();
-                                ArrayCache[s][8] = MassPrp.RadiiOfGyration.Z.ToString();
+                                ArrayCache[s][6] = MassPrp.RadiiOfGyration.X.ToString(CultureInfo.InvariantCulture);
+                                ArrayCache[s][3] = MassPrp.RadiiOfGyration.Y.ToString(CultureInfo.InvariantCulture);
+                                ArrayCache[s][8] = MassPrp.RadiiOfGyration.Z.ToString(CultureInfo.InvariantCulture);
 
-                                ArrayCache[s][9] = MassPrp.PrincipalMoments.X.ToString();
-                                ArrayCache[s][5] = MassPrp.PrincipalMoments.Y.ToString();
-                                ArrayCache[s][4] = MassPrp.PrincipalMoments.Z.ToString();
+                                ArrayCache[s][9] = MassPrp.PrincipalMoments.X.ToString(CultureInfo.InvariantCulture);
+                                ArrayCache[s][5] = MassPrp.PrincipalMoments.Y.ToString(CultureInfo.InvariantCulture);
+                                ArrayCache[s][4] = MassPrp.PrincipalMoments.Z.ToString(CultureInfo.InvariantCulture);
 
-                                ArrayCache[s][12] = (AS_Beam.SysLength * AS_Beam.SysLength).ToString();
+                                ArrayCache[s][12] = (AS_Beam.SysLength * AS_Beam.SysLength).ToString(CultureInfo.InvariantCulture);
 
                                 // Update arraycache
                                 ArrayPrepare[s] = ArrayCache[s][0] + ";" + ArrayCache[s][1] + ";" +

@@ -1,6 +1,8 @@
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace Tests
@@ -47,6 +49,26 @@ namespace Tests
                 Assert.Contains("3DSOLID layer Cocoon_Converted extents (1000,5000,0) (1203,10000,133)", output);
                 Assert.Contains("3DSOLID layer Cocoon_NotConverted extents (0,0,0) (3000,100,77)", output);
                 Assert.Contains("Layer Cocoon_Converted colour 3\nLayer Cocoon_NotConverted colour 1\nLayer Cocoon_Beams colour 5\nLayer Cocoon_Plates colour 2", output);
+            }
+        }
+
+        [Fact]
+        public void TheMakersTableWrittenWithADecimalCommaFindsTheSectionOnEitherMachine()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            using (var session = new Session())
+            {
+                session.Bundle();
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    string[] beam = { "BOX", "1000,5000,0", "1203,10000,133", "Cocoon", "", "Beams", "", "", "", "", "", "ALL", "LIST" };
+                    string output = session.Type(null, new[] { "CocoonMaker", "", "" }.Concat(beam).ToArray());
+                    Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+                    output += session.Type(null, beam);
+                    Assert.Equal(2, Count(output, "StraightBeam layer Cocoon_Beams profile AS-NZS Universal Beam#@§@#UB 200x25.4"));
+                }
+                finally { Thread.CurrentThread.CurrentCulture = culture; }
             }
         }
 
