@@ -775,7 +775,7 @@ namespace Cocoon
 
                                         int solidSolidResult = 0;
 
-                                        if (((PointsSortedAsRectangle.Length == 8)) & (((PointsSortedAsRectangle[0].DistanceTo(PointsSortedAsRectangle[4]) / PointsSortedAsRectangle[0].DistanceTo(PointsSortedAsRectangle[2])) < tripod)))
+                                        if (((PointsSortedAsRectangle.Length == 8)) && (((PointsSortedAsRectangle[0].DistanceTo(PointsSortedAsRectangle[4]) / PointsSortedAsRectangle[0].DistanceTo(PointsSortedAsRectangle[2])) < tripod)))
                                         {
                                             DocumentAccess documentAccess = new DocumentAccess(null, false);
 
