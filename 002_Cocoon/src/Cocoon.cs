@@ -47,6 +47,7 @@ namespace Cocoon
                             ed.WriteMessage("\nLanguage pack seems to be incomplete, aborting!");
                             doc.Window.Focus();
                             doc.SendStringToExecute("", false, true, false);
+                            return;
                         }
                     }
                     catch
@@ -54,6 +55,7 @@ namespace Cocoon
                         ed.WriteMessage("\nLanguage pack not found, cannot continue without, aborting!");
                         doc.Window.Focus();
                         doc.SendStringToExecute("", false, true, false);
+                        return;
                     }       
 
                     if (GoCrazyWithSteel)
