@@ -425,6 +425,7 @@ namespace Cocoon
                                                 ymid = (mpsRotated.Extents.MinPoint.Y + mpsRotated.Extents.MaxPoint.Y) / 2;
                                                 newEndPointB = new Point3d(xmid, ymid, mpsRotated.Extents.MaxPoint.Z);
                                             }
+                                            Point3d[] axisPoints = { newStartPoint, newEndPoint, newStartPointB, newEndPointB };
 
                                             double volumeToCheck = mpsRotated.Volume;
                                             double xInMix = mpsRotated.MomentsOfIntertia.X;
@@ -497,6 +498,7 @@ namespace Cocoon
 
                                                     if ((localValueCheckOK) & (localfthvalueOK))
                                                     {
+                                                        newStartPoint = axisPoints[0]; newEndPoint = axisPoints[1]; newStartPointB = axisPoints[2]; newEndPointB = axisPoints[3];
                                                         string gotProfie = sectionArrayB[xyz][0] + "#@§@#" + sectionArrayB[xyz][1];
 
                                                         double rMixGot = mpsRotated.get_PrincipalAxes(2).X;
