@@ -313,7 +313,7 @@ namespace Cocoon
 
                                         if (((cornerPoints[0].DistanceTo(cornerPoints[4]) <= dirtolerance)) & (solidIsPlateX))
                                         {
-                                            DocumentAccess documentAccess = new DocumentAccess(null, false);
+                                            using DocumentAccess documentAccess = new DocumentAccess(null, false);
 
                                             Autodesk.AdvanceSteel.Geometry.Point3d csap0 = new Autodesk.AdvanceSteel.Geometry.Point3d(cornerPoints[0].X, cornerPoints[0].Y, cornerPoints[0].Z);
                                             Autodesk.AdvanceSteel.Geometry.Point3d csap1 = new Autodesk.AdvanceSteel.Geometry.Point3d(cornerPoints[1].X, cornerPoints[1].Y, cornerPoints[1].Z);
@@ -342,7 +342,7 @@ namespace Cocoon
                                         }
                                         else if (((cornerPoints[0].DistanceTo(cornerPoints[2]) <= dirtolerance)) & (solidIsPlateY))
                                         {
-                                            DocumentAccess documentAccess = new DocumentAccess(null, false);
+                                            using DocumentAccess documentAccess = new DocumentAccess(null, false);
 
                                             Autodesk.AdvanceSteel.Geometry.Point3d csbp0 = new Autodesk.AdvanceSteel.Geometry.Point3d(cornerPoints[4].X, cornerPoints[4].Y, cornerPoints[4].Z);
                                             Autodesk.AdvanceSteel.Geometry.Point3d csbp1 = new Autodesk.AdvanceSteel.Geometry.Point3d(cornerPoints[5].X, cornerPoints[5].Y, cornerPoints[5].Z);
@@ -371,7 +371,7 @@ namespace Cocoon
                                         }
                                         else if (((cornerPoints[0].DistanceTo(cornerPoints[1]) <= dirtolerance)) & (solidIsPlateZ))
                                         {
-                                            DocumentAccess documentAccess = new DocumentAccess(null, false);
+                                            using DocumentAccess documentAccess = new DocumentAccess(null, false);
 
                                             Autodesk.AdvanceSteel.Geometry.Point3d csbp0 = new Autodesk.AdvanceSteel.Geometry.Point3d(cornerPoints[2].X, cornerPoints[2].Y, cornerPoints[2].Z);
                                             Autodesk.AdvanceSteel.Geometry.Point3d csbp1 = new Autodesk.AdvanceSteel.Geometry.Point3d(cornerPoints[6].X, cornerPoints[6].Y, cornerPoints[6].Z);
@@ -649,7 +649,7 @@ namespace Cocoon
                                                             Vector3d vpaA2 = new Autodesk.AdvanceSteel.Geometry.Vector3d(mps.get_PrincipalAxes(1).X, mps.get_PrincipalAxes(1).Y, mps.get_PrincipalAxes(1).Z);
                                                             Vector3d vpaA3 = new Autodesk.AdvanceSteel.Geometry.Vector3d(mps.get_PrincipalAxes(2).X, mps.get_PrincipalAxes(2).Y, mps.get_PrincipalAxes(2).Z);
 
-                                                            DocumentAccess documentAccess = new DocumentAccess(null, false);
+                                                            using DocumentAccess documentAccess = new DocumentAccess(null, false);
 
                                                                 StraightBeam csBeam = ConvertBeam(languagePack[19].Substring(3), gotProfie, newStartPoint, newStartPointB, vecMixGot, "beam_" + (idx++).ToString());
 
@@ -781,7 +781,7 @@ namespace Cocoon
 
                                         if (((PointsSortedAsRectangle.Length == 8)) && (((PointsSortedAsRectangle[0].DistanceTo(PointsSortedAsRectangle[4]) / PointsSortedAsRectangle[0].DistanceTo(PointsSortedAsRectangle[2])) < tripod)))
                                         {
-                                            DocumentAccess documentAccess = new DocumentAccess(null, false);
+                                            using DocumentAccess documentAccess = new DocumentAccess(null, false);
 
                                             Autodesk.AdvanceSteel.Geometry.Point3d PlateP0 = new Autodesk.AdvanceSteel.Geometry.Point3d(PointsSortedAsRectangle[0].X, PointsSortedAsRectangle[0].Y, PointsSortedAsRectangle[0].Z);
                                             Autodesk.AdvanceSteel.Geometry.Point3d PlateP1 = new Autodesk.AdvanceSteel.Geometry.Point3d(PointsSortedAsRectangle[2].X, PointsSortedAsRectangle[2].Y, PointsSortedAsRectangle[2].Z);
@@ -911,7 +911,7 @@ namespace Cocoon
                                                                 break;
                                                         }
 
-                                                        DocumentAccess documentAccess = new DocumentAccess(null, false);
+                                                        using DocumentAccess documentAccess = new DocumentAccess(null, false);
 
                                                         StraightBeam csBeam = ConvertBeam(languagePack[19].Substring(3), gotProfie, newStartPoint, newEndPoint, vecMixGot, "beam_" + (idx++).ToString());
 

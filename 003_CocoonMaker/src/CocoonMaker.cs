@@ -133,7 +133,7 @@ namespace CocoonMaker
                         Point3d endpoint = new Point3d(ex, ey, ez);
                         string beamname = ArrayCache[s][0] + "#@§@#" + ArrayCache[s][1];
 
-                        DocumentAccess adoc = new DocumentAccess(null, false);
+                        using DocumentAccess adoc = new DocumentAccess(null, false);
                         string BeamProfile = lang[15].Substring(3);
                         string BeamLayer = beamname;
                         Point3d StartPoint = stratpoint;

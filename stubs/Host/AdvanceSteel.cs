@@ -130,10 +130,12 @@ namespace Autodesk.AdvanceSteel.CADAccess
 
 namespace Autodesk.AdvanceSteel.DocumentManagement
 {
-    public class DocumentAccess
+    /// <summary>The stand-in's drawing takes no lock, so neither Commit nor Dispose has anything to do.</summary>
+    public class DocumentAccess : IDisposable
     {
         public DocumentAccess(object document, bool locked) { }
         public void Commit() { }
+        public void Dispose() { }
     }
 }
 
