@@ -951,9 +951,9 @@ namespace Cocoon
 
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-                ed.WriteMessage("\nOperation cancelled, aborting!");
+                ed.WriteMessage("\nOperation cancelled, aborting! " + ex.Message);
                 doc.Window.Focus();
                 doc.SendStringToExecute("", false, true, false);
             }
