@@ -44,9 +44,9 @@ namespace CocoonMaker
             {
                 lang = System.IO.File.ReadAllLines(@"C:\Program Files\Autodesk\ApplicationPlugins\OblaLiaCocoonSuite2025.bundle\languagepacks\languagecocoonmaker.txt");
                 if (lang.Length == 16) { ed.WriteMessage("\n" + lang[1].Substring(3)); }
-                else { ed.WriteMessage("\nLanguage pack seems to be incomplete, aborting!"); acDoc.Window.Focus(); acDoc.SendStringToExecute("", false, true, false); }
+                else { ed.WriteMessage("\nLanguage pack seems to be incomplete, aborting!"); acDoc.Window.Focus(); acDoc.SendStringToExecute("", false, true, false); return; }
             }
-            catch { ed.WriteMessage("\nLanguage pack not found, cannot continue without, aborting!"); acDoc.Window.Focus(); acDoc.SendStringToExecute("", false, true, false); }
+            catch { ed.WriteMessage("\nLanguage pack not found, cannot continue without, aborting!"); acDoc.Window.Focus(); acDoc.SendStringToExecute("", false, true, false); return; }
 
             using (Autodesk.AutoCAD.DatabaseServices.Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
             {
