@@ -97,6 +97,7 @@ namespace CocoonMaker
                         ed.WriteMessage("\n" + lang[10].Substring(3));
                         acDoc.Window.Focus();
                         acDoc.SendStringToExecute("", false, true, false);
+                        return;
                     }
 
                     // Prepare array for new CSV
