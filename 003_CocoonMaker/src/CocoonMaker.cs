@@ -202,7 +202,7 @@ namespace CocoonMaker
                     acTrans.Commit();
                     return;
                 }
-                catch { ed.WriteMessage("\nOperation was cancelled, aborting!"); acDoc.Window.Focus(); acDoc.SendStringToExecute("", false, true, false); return; }
+                catch (System.Exception ex) { ed.WriteMessage("\nOperation was cancelled, aborting! " + ex.Message); acDoc.Window.Focus(); acDoc.SendStringToExecute("", false, true, false); return; }
             }
         }
 
