@@ -88,7 +88,7 @@ namespace CocoonMaker
 
                     if (System.IO.File.Exists(strFileToLoad))
                     {
-                        ArrayPrepare = System.IO.File.ReadAllLines(strFileToLoad);
+                        ArrayPrepare = System.IO.File.ReadAllLines(strFileToLoad).Where(line => line.Contains(";")).ToArray();
                         ed.WriteMessage("\n" + lang[9].Substring(3));
                     }
                     else
