@@ -51,7 +51,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AMissingProfileListWritesNoData()
+        public void AMissingProfileListStopsWithoutWritingATable()
         {
             using (var session = new Session())
             {
@@ -59,7 +59,8 @@ namespace Tests
                 string table = Path.Combine(session.Folder, "table.csv");
                 string output = CocoonMaker(session, Path.Combine(session.Folder, "none.txt"), table);
                 Assert.Contains("The file with the profiles does not exist!", output);
-                Assert.Empty(File.ReadAllLines(table));
+                Assert.DoesNotContain("Lookup table written.", output);
+                Assert.False(File.Exists(table));
             }
         }
 
