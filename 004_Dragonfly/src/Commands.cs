@@ -89,6 +89,13 @@ namespace Dragonfly
                 doc.Window.Focus();
                 doc.SendStringToExecute("", false, true, false);
             }
+            catch(System.Exception ex)
+            {
+                Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
+                doc.Editor.WriteMessage("\nOperation cancelled, aborting! " + ex.Message);
+                doc.Window.Focus();
+                doc.SendStringToExecute("", false, true, false);
+            }
             
         }
 

@@ -24,6 +24,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ATimeThatIsNotHHmmOrACancelledPromptAbortsWithoutOpening()
+        {
+            using (var session = new Session())
+            {
+                string model = session.File("Model.dwg");
+                session.File("Model/Details/new.dwg");
+
+                string output = session.Type(model, "Dragonfly", "abc");
+                Assert.Contains("Operation cancelled, aborting! String was not recognized as a valid TimeSpan.", output);
+                Assert.Empty(Session.Opened(output));
+                output = session.Type(model, "Dragonfly");
+                Assert.Contains("Operation cancelled, aborting!", output);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
         public void AnUnsavedDrawingHasNoPathToFlyFrom()
         {
             using (var session = new Session())
