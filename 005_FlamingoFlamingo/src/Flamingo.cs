@@ -314,6 +314,11 @@ namespace Flamingo_Flamingo
                                 bt.AppendEntity(blockReference);
                                 trans.AddNewlyCreatedDBObject(blockReference, true);
 
+                                AttributeReference attRef1 = new AttributeReference();
+                                attRef1.SetAttributeFromBlock(attDef1, blockReference.BlockTransform);
+                                blockReference.AttributeCollection.AppendAttribute(attRef1);
+                                trans.AddNewlyCreatedDBObject(attRef1, true);
+
                                 Entity tzee = blockReference;
 
                                 tzee.TransformBy(matOne);

@@ -164,7 +164,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     public class ObjectIdCollection : List<ObjectId> { }
-    public class AttributeCollection : List<ObjectId> { }
+    public class AttributeCollection : List<ObjectId>
+    {
+        internal DBObject Owner;
+        public ObjectId AppendAttribute(AttributeReference attribute) { ObjectId id = Owner.Database.Add(attribute); Add(id); return id; }
+    }
 
     public struct TypedValue
     {
@@ -289,10 +293,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             BlockId = blockTableRecord;
             transform = Matrix3d.Displacement(position - Point3d.Origin);
+            AttributeCollection = new AttributeCollection { Owner = this };
         }
         internal ObjectId BlockId { get; }
         public string Name => ((BlockTableRecord)BlockId.Object).Name;
-        public AttributeCollection AttributeCollection { get; } = new AttributeCollection();
+        public AttributeCollection AttributeCollection { get; }
+        public Matrix3d BlockTransform => transform;
         internal override string DxfName => "INSERT";
         public override void TransformBy(Matrix3d m) { transform = m * transform; }
         public override void GetStretchPoints(Point3dCollection points) { points.Add(transform.Apply(Point3d.Origin)); }
@@ -323,6 +329,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool Invisible { get; set; }
         public string Tag { get; set; }
         public string TextString { get; set; }
+
+        /// <summary>Takes the definition's tag, text, visibility and layer; the stand-in's attributes have no position to place.</summary>
+        public void SetAttributeFromBlock(AttributeDefinition definition, Matrix3d blockTransform)
+        {
+            Tag = definition.Tag; TextString = definition.TextString; Invisible = definition.Invisible; Layer = definition.Layer;
+        }
     }
 
     /// <summary>A solid held as a box: a corner and three perpendicular edges.</summary>

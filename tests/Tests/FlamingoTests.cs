@@ -31,8 +31,8 @@ namespace Tests
                 string output = Type(session, TwoBeams, Joint("ALL", "ProfSectionName", "Layer", "24", "", "", "3", "", "", "Hello"), new[] { "LIST" });
                 Assert.Equal(new[]
                 {
-                    AlongX + FacingTop + "text \"UB 200x25.4\\P0\\PCenter X: 2500 Y: 0 Z: 0\\PHello\" colour 3",
-                    Upright + FacingTop + "text \"UB 200x25.4\\P0\\PCenter X: 0 Y: 3000 Z: 2000\\PHello\" colour 3",
+                    AlongX + FacingTop + "text \"UB 200x25.4\\P0\\PCenter X: 2500 Y: 0 Z: 0\\PHello\" colour 3 attribute acTagCam",
+                    Upright + FacingTop + "text \"UB 200x25.4\\P0\\PCenter X: 0 Y: 3000 Z: 2000\\PHello\" colour 3 attribute acTagCam",
                 }, Tags(output));
                 Assert.Contains("Flamingo(s) found to update: 2", output);
                 Assert.Contains("Layer _FlamingoLayer colour 7", output);
@@ -42,8 +42,8 @@ namespace Tests
                 Assert.Contains("Block erased: " + first, output);
                 Assert.Equal(new[]
                 {
-                    Upright + FacingTop + "text \"AS-NZS Universal Beam#@§@#UB 200x25.4\\PUB 200x25.4\\PAS-NZS Universal Beam\\P\" colour 1",
-                    AlongX + FacingTop + "text \"AS-NZS Universal Beam#@§@#UB 200x25.4\\PUB 200x25.4\\PAgain\" colour 1",
+                    Upright + FacingTop + "text \"AS-NZS Universal Beam#@§@#UB 200x25.4\\PUB 200x25.4\\PAS-NZS Universal Beam\\P\" colour 1 attribute acTagCam",
+                    AlongX + FacingTop + "text \"AS-NZS Universal Beam#@§@#UB 200x25.4\\PUB 200x25.4\\PAgain\" colour 1 attribute acTagCam",
                 }, Tags(output));
             }
         }
@@ -57,6 +57,17 @@ namespace Tests
                 Assert.Equal(2, Regex.Matches(output, "\nPlease select at least one Beam!\nCommand: ").Count);
                 Assert.Empty(Tags(output));
                 Assert.DoesNotContain("_FlamingoLayer", output);
+            }
+        }
+
+        [Fact]
+        public void WithAttributeSyncOffAnEarlierTagTurnsToTheNewViewAsWell()
+        {
+            using (var session = new Session())
+            {
+                string output = Type(session, TwoBeams, Joint("5"), new[] { "VPOINT 1,1,1" }, Joint("6"), new[] { "LIST" });
+                Assert.DoesNotContain("ATTSYNC", output);
+                Assert.Equal(new[] { AlongX + FacingCorner, Upright + FacingCorner }, Tags(output).Select(t => t.Substring(0, t.IndexOf("text"))));
             }
         }
 
