@@ -488,8 +488,8 @@ namespace Flamingo_Flamingo
                             BlockReference br = (BlockReference)ts.GetObject(id, OpenMode.ForWrite);
                             br.Erase();
                         }
-                        isOk = true;
                     }
+                    isOk = true;
                 }
                 ts.Commit();
             }

@@ -111,6 +111,9 @@ namespace Host
                     case "VPOINT": document.View.ViewDirection = ReadVector("\nView direction (x,y,z): ") ?? document.View.ViewDirection; break;
                     case "JOINT": Joint(document); break;
                     case "ATTSYNC": AttSync(document); break;
+                    case "ERASE":
+                        foreach (var id in document.Editor.GetSelection(new PromptSelectionOptions { MessageForAdding = "\nSelect objects: " }).Value?.GetObjectIds() ?? new ObjectId[0]) id.Object.Erase();
+                        break;
                     default:
                         if (!commands.TryGetValue(words[0], out var method)) { Out.Write($"\nUnknown command \"{words[0].ToUpperInvariant()}\"."); break; }
                         method.Invoke(method.IsStatic ? null : Activator.CreateInstance(method.DeclaringType), null);

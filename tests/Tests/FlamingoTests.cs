@@ -61,6 +61,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ATagThatTheUserErasedIsMadeAgainWhenTheRuleRunsAgain()
+        {
+            using (var session = new Session())
+            {
+                string tag = Regex.Match(Type(session, TwoBeams, Joint("5"), new[] { "LIST" }), @"\n(\w+) INSERT").Groups[1].Value;
+                string output = Type(session, TwoBeams, Joint("5"), new[] { "ERASE", tag }, Joint("5"), new[] { "LIST" });
+                Assert.Contains("Block erased: Flamingo__", output);
+                Assert.Equal(new[] { AlongX + FacingTop }, Tags(output).Select(t => t.Substring(0, t.IndexOf("text"))));
+            }
+        }
+
+        [Fact]
         public void WithAttributeSyncOffAnEarlierTagTurnsToTheNewViewAsWell()
         {
             using (var session = new Session())
