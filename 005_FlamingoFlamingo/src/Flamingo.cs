@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Autodesk.AdvanceSteel.ConstructionTypes;
 using Autodesk.AdvanceSteel.CADAccess;
@@ -289,7 +290,7 @@ namespace Flamingo_Flamingo
                                 attDef1.Position = Point3d.Origin;
                                 attDef1.Tag = "acTagCam";
                                 attDef1.Prompt = "acTagCam";
-                                attDef1.TextString = matOne.ToString();
+                                attDef1.TextString = matOne.ToString(CultureInfo.InvariantCulture);
                                 attDef1.Layer = blockLayerName;
 
                                 BlockTableRecord btrN = new BlockTableRecord();
@@ -389,7 +390,7 @@ namespace Flamingo_Flamingo
                                                     double[] data2Mat = new double[getdataMat.Length];
 
                                                     for (int jj = 0; jj < getdataMat.Length; jj++)
-                                                    { data2Mat[jj] = double.Parse(getdataMat[jj]); }
+                                                    { data2Mat[jj] = double.Parse(getdataMat[jj], CultureInfo.InvariantCulture); }
 
                                                     Matrix3d matOneIn;
                                                         
@@ -398,7 +399,7 @@ namespace Flamingo_Flamingo
                                                    
 
                                                     tAtt.Invisible = true;
-                                                    tAtt.TextString = matOne.ToString();
+                                                    tAtt.TextString = matOne.ToString(CultureInfo.InvariantCulture);
 
                                                     tAtt.DowngradeOpen();
 

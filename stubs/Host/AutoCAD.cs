@@ -128,8 +128,9 @@ namespace Autodesk.AutoCAD.Geometry
         internal Vector3d Apply(Vector3d v) => new Vector3d(Row(0, Point3d.Origin + v, 0), Row(1, Point3d.Origin + v, 0), Row(2, Point3d.Origin + v, 0));
         double Row(int i, Point3d p, double w) => M[i * 4] * p.X + M[i * 4 + 1] * p.Y + M[i * 4 + 2] * p.Z + M[i * 4 + 3] * w;
 
-        public override string ToString() =>
-            "(" + string.Join(",", Enumerable.Range(0, 4).Select(i => "(" + string.Join(",", M.Skip(i * 4).Take(4).Select(d => d.ToString("R"))) + ")")) + ")";
+        public override string ToString() => ToString(null);
+        public string ToString(IFormatProvider provider) =>
+            "(" + string.Join(",", Enumerable.Range(0, 4).Select(i => "(" + string.Join(",", M.Skip(i * 4).Take(4).Select(d => d.ToString("R", provider))) + ")")) + ")";
     }
 
     public class Point3dCollection : List<Point3d> { }

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -72,14 +74,23 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void WithAttributeSyncOffAnEarlierTagTurnsToTheNewViewAsWell()
+        [Theory]
+        [InlineData("")]
+        [InlineData("de-DE")]
+        public void WithAttributeSyncOffAnEarlierTagTurnsToTheNewViewAsWellOnEitherMachine(string culture)
         {
+            var previous = Thread.CurrentThread.CurrentCulture;
             using (var session = new Session())
             {
-                string output = Type(session, TwoBeams, Joint("5"), new[] { "VPOINT 1,1,1" }, Joint("6"), new[] { "LIST" });
-                Assert.DoesNotContain("ATTSYNC", output);
-                Assert.Equal(new[] { AlongX + FacingCorner, Upright + FacingCorner }, Tags(output).Select(t => t.Substring(0, t.IndexOf("text"))));
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+                    string output = Type(session, TwoBeams, Joint("5"), new[] { "VPOINT 1,1,1" }, Joint("6"), new[] { "LIST" });
+                    Assert.DoesNotContain("ATTSYNC", output);
+                    Assert.Equal(new[] { AlongX + FacingCorner, Upright + FacingCorner }.Select(t => t.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator)),
+                        Tags(output).Select(t => t.Substring(0, t.IndexOf("text"))));
+                }
+                finally { Thread.CurrentThread.CurrentCulture = previous; }
             }
         }
 
