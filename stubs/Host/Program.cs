@@ -209,8 +209,9 @@ namespace Host
                     foreach (var definition in block.Entities.OfType<AttributeDefinition>())
                     {
                         if (reference.AttributeCollection.Any(a => ((AttributeReference)a.Object).Tag == definition.Tag)) continue;
-                        var attribute = new AttributeReference { Tag = definition.Tag, TextString = definition.TextString, Invisible = definition.Invisible, Layer = definition.Layer };
-                        reference.AttributeCollection.Add(document.Database.Add(attribute));
+                        var attribute = new AttributeReference();
+                        attribute.SetAttributeFromBlock(definition, reference.BlockTransform);
+                        reference.AttributeCollection.AppendAttribute(attribute);
                     }
                 Out.Write($"\nATTSYNC block {block.Name} synchronized.");
             }
