@@ -208,12 +208,11 @@ namespace Cocoon
 
                     string[] sectionArray = new string[] { lbSolidSection, lcSolidSection, lcSolidSectionB, shssSolidSection, rhssSolidSection, chsSolidSection, eacSolidSection, uacSolidSection };
 
-                    string availableProfileFile = sectionCSVfile;  
                     if (GoCrazyWithSteel)
                     {       
-                        if (File.Exists(availableProfileFile))
+                        if (File.Exists(sectionCSVfile))
                         {
-                            sectionArray = File.ReadAllLines(availableProfileFile);
+                            sectionArray = File.ReadAllLines(sectionCSVfile);
                             ed.WriteMessage("\n"+languagePack[23].Substring(3));
                         }
                         else
@@ -243,16 +242,16 @@ namespace Cocoon
 
                         for (int i = 0; i < n; i++)
                         {
-                            SelectedObject keanu = set[i];
-                            if (keanu != null)
+                            SelectedObject selectedObject = set[i];
+                            if (selectedObject != null)
                             {
-                                Entity ent = transaction.GetObject(keanu.ObjectId, OpenMode.ForWrite) as Entity;
+                                Entity ent = transaction.GetObject(selectedObject.ObjectId, OpenMode.ForWrite) as Entity;
                                 if (ent != null && ent is Solid3d)
                                 {
                                     //3DSolidSections (Beams)
                                     if (extractAs == languagePack[6].Substring(3))
                                     {
-                                        Solid3d aSolid = transaction.GetObject(keanu.ObjectId, OpenMode.ForRead) as Solid3d;
+                                        Solid3d aSolid = transaction.GetObject(selectedObject.ObjectId, OpenMode.ForRead) as Solid3d;
                         
                                         Solid3dMassProperties mps = aSolid.MassProperties;
 
@@ -499,7 +498,7 @@ namespace Cocoon
                                                     if ((localValueCheckOK) & (localfthvalueOK))
                                                     {
                                                         newStartPoint = axisPoints[0]; newEndPoint = axisPoints[1]; newStartPointB = axisPoints[2]; newEndPointB = axisPoints[3];
-                                                        string gotProfie = sectionArrayB[xyz][0] + "#@§@#" + sectionArrayB[xyz][1];
+                                                        string gotProfile = sectionArrayB[xyz][0] + "#@§@#" + sectionArrayB[xyz][1];
 
                                                         double rMixGot = mpsRotated.get_PrincipalAxes(2).X;
                                                         double rMixGot2 = mpsRotated.get_PrincipalAxes(2).Y;
@@ -651,7 +650,7 @@ namespace Cocoon
 
                                                             using DocumentAccess documentAccess = new DocumentAccess(null, false);
 
-                                                                StraightBeam csBeam = ConvertBeam(languagePack[19].Substring(3), gotProfie, newStartPoint, newStartPointB, vecMixGot, "beam_" + (idx++).ToString());
+                                                                StraightBeam csBeam = ConvertBeam(languagePack[19].Substring(3), gotProfile, newStartPoint, newStartPointB, vecMixGot, "beam_" + (idx++).ToString());
 
                                                                 Autodesk.AutoCAD.Geometry.Point3d gotCent = mpsRotated.Centroid;
                                                                 Autodesk.AdvanceSteel.Geometry.Point3d gotCenterPoint = new Autodesk.AdvanceSteel.Geometry.Point3d(gotCent.X, gotCent.Y, gotCent.Z);
@@ -711,7 +710,7 @@ namespace Cocoon
                                     //3DSolidSections (Plates)
                                     if (extractAs == languagePack[7].Substring(3))
                                     {
-                                        Solid3d aSolid = transaction.GetObject(keanu.ObjectId, OpenMode.ForRead) as Solid3d;
+                                        Solid3d aSolid = transaction.GetObject(selectedObject.ObjectId, OpenMode.ForRead) as Solid3d;
 
                                         Autodesk.AutoCAD.Geometry.Point3dCollection vertices = new Autodesk.AutoCAD.Geometry.Point3dCollection();
                                         aSolid.GetStretchPoints(vertices);
@@ -896,7 +895,7 @@ namespace Cocoon
 
                                                     if ((valueCheckOK) & (YvalueOK) & (XvalueOK) & (ZvalueOK) & (localValueCheckOK) & (localfthvalueOK))
                                                     {
-                                                        string gotProfie = sectionArrayB[xyz][0] + "#@§@#" + sectionArrayB[xyz][1];
+                                                        string gotProfile = sectionArrayB[xyz][0] + "#@§@#" + sectionArrayB[xyz][1];
                                                         double rMixGot = mps.get_PrincipalAxes(2).X;
                                                         double rMixGot2 = mps.get_PrincipalAxes(2).Y;
                                                         Vector3d vecMixGot = new Autodesk.AdvanceSteel.Geometry.Vector3d(rMixGot, rMixGot2, mps.get_PrincipalAxes(2).Z).Normalize();
@@ -913,7 +912,7 @@ namespace Cocoon
 
                                                         using DocumentAccess documentAccess = new DocumentAccess(null, false);
 
-                                                        StraightBeam csBeam = ConvertBeam(languagePack[19].Substring(3), gotProfie, newStartPoint, newEndPoint, vecMixGot, "beam_" + (idx++).ToString());
+                                                        StraightBeam csBeam = ConvertBeam(languagePack[19].Substring(3), gotProfile, newStartPoint, newEndPoint, vecMixGot, "beam_" + (idx++).ToString());
 
                                                         Autodesk.AutoCAD.Geometry.Point3d gotCent = mps.Centroid;
                                                         Autodesk.AdvanceSteel.Geometry.Point3d gotCenterPoint = new Autodesk.AdvanceSteel.Geometry.Point3d(gotCent.X, gotCent.Y, gotCent.Z);
