@@ -725,8 +725,7 @@ namespace Cocoon
                                         {
                                             distancesToPointZero[j] = VerticesArray[0].DistanceTo(VerticesArray[j]);
                                         }
-                                        IList<double> distancesToPointZeroSorted = distancesToPointZero;
-                                        distancesToPointZeroSorted = distancesToPointZeroSorted.OrderByDescending(d => d).ToList<double>();
+                                        IList<double> distancesToPointZeroSorted = distancesToPointZero.OrderByDescending(d => d).ToList();
                                         bool[] alreadyUsedA = new bool[vertexCount];
                                         bool[] alreadyUsedB = new bool[vertexCount];
                                         for (int j = 0; j < vertexCount; j++)
@@ -755,26 +754,26 @@ namespace Cocoon
                                             }
                                         }
 
-                                        double alreadyUsedTotA = 0;
-                                        double alreadyUsedTotB = 0;
-                                        double alreadyUsedTotC = 0;
+                                        double sumX = 0;
+                                        double sumY = 0;
+                                        double sumZ = 0;
                                         for (int j = 0; j < PointsSortedAsRectangle.Length / 2; j++)
                                         {
-                                            alreadyUsedTotA = alreadyUsedTotA + PointsSortedAsRectangle[j].X;
-                                            alreadyUsedTotB = alreadyUsedTotB + PointsSortedAsRectangle[j].Y;
-                                            alreadyUsedTotC = alreadyUsedTotC + PointsSortedAsRectangle[j].Z;
+                                            sumX = sumX + PointsSortedAsRectangle[j].X;
+                                            sumY = sumY + PointsSortedAsRectangle[j].Y;
+                                            sumZ = sumZ + PointsSortedAsRectangle[j].Z;
                                         }
-                                        Autodesk.AdvanceSteel.Geometry.Point3d newStartPoint = new Autodesk.AdvanceSteel.Geometry.Point3d((alreadyUsedTotA / ((double)(PointsSortedAsRectangle.Length / 2))), (alreadyUsedTotB / ((double)(PointsSortedAsRectangle.Length / 2))), (alreadyUsedTotC / ((double)(PointsSortedAsRectangle.Length / 2))));
-                                        alreadyUsedTotA = 0;
-                                        alreadyUsedTotB = 0;
-                                        alreadyUsedTotC = 0;
+                                        Autodesk.AdvanceSteel.Geometry.Point3d newStartPoint = new Autodesk.AdvanceSteel.Geometry.Point3d((sumX / (PointsSortedAsRectangle.Length / 2)), (sumY / (PointsSortedAsRectangle.Length / 2)), (sumZ / (PointsSortedAsRectangle.Length / 2)));
+                                        sumX = 0;
+                                        sumY = 0;
+                                        sumZ = 0;
                                         for (int j = PointsSortedAsRectangle.Length / 2; j < PointsSortedAsRectangle.Length; j++)
                                         {
-                                            alreadyUsedTotA = alreadyUsedTotA + PointsSortedAsRectangle[j].X;
-                                            alreadyUsedTotB = alreadyUsedTotB + PointsSortedAsRectangle[j].Y;
-                                            alreadyUsedTotC = alreadyUsedTotC + PointsSortedAsRectangle[j].Z;
+                                            sumX = sumX + PointsSortedAsRectangle[j].X;
+                                            sumY = sumY + PointsSortedAsRectangle[j].Y;
+                                            sumZ = sumZ + PointsSortedAsRectangle[j].Z;
                                         }
-                                        Autodesk.AdvanceSteel.Geometry.Point3d newEndPoint = new Autodesk.AdvanceSteel.Geometry.Point3d((alreadyUsedTotA / ((double)(PointsSortedAsRectangle.Length / 2))), (alreadyUsedTotB / ((double)(PointsSortedAsRectangle.Length / 2))), (alreadyUsedTotC / ((double)(PointsSortedAsRectangle.Length / 2))));
+                                        Autodesk.AdvanceSteel.Geometry.Point3d newEndPoint = new Autodesk.AdvanceSteel.Geometry.Point3d((sumX / (PointsSortedAsRectangle.Length / 2)), (sumY / (PointsSortedAsRectangle.Length / 2)), (sumZ / (PointsSortedAsRectangle.Length / 2)));
 
                                         int solidSolidResult = 0;
 
