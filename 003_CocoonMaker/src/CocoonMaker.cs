@@ -103,7 +103,7 @@ namespace CocoonMaker
                     // Prepare array for new CSV
                     String[][] ArrayCache = new String[ArrayPrepare.Length][];
                     String[] ArrayCacheTemp = new String[0];
-                    char spref = (char)(';');
+                    char spref = ';';
 
                     for (int s = 0; s < ArrayPrepare.Length; s++)
                     {
@@ -130,28 +130,23 @@ namespace CocoonMaker
                         double sz = 0.0;
                         double ez = 0.0;
 
-                        Point3d stratpoint = new Point3d(sx, sy, sz);
+                        Point3d startpoint = new Point3d(sx, sy, sz);
                         Point3d endpoint = new Point3d(ex, ey, ez);
                         string beamname = ArrayCache[s][0] + "#@§@#" + ArrayCache[s][1];
 
                         using DocumentAccess adoc = new DocumentAccess(null, false);
-                        string BeamProfile = lang[15].Substring(3);
-                        string BeamLayer = beamname;
-                        Point3d StartPoint = stratpoint;
-                        Point3d EndPoint = endpoint;
-                        Vector3d sectionZvector = vect;
                         string role = "beam_" + (beamnum++);
-                        StraightBeam AS_Beam = createBeam(BeamProfile, BeamLayer, StartPoint, EndPoint, sectionZvector, role);
+                        StraightBeam AS_Beam = createBeam(lang[15].Substring(3), beamname, startpoint, endpoint, vect, role);
                         adoc.Commit();
 
-                        IEnumerable<Autodesk.AdvanceSteel.CADLink.Database.ObjectId> volfind = AS_Beam.CreateACIS();
+                        IEnumerable<Autodesk.AdvanceSteel.CADLink.Database.ObjectId> solidIds = AS_Beam.CreateACIS();
 
-                        Autodesk.AutoCAD.DatabaseServices.ObjectId volfindisobjid = new Autodesk.AutoCAD.DatabaseServices.ObjectId(volfind.Last().AsOldId());
-                        Autodesk.AutoCAD.DatabaseServices.Entity entBeam = acTrans.GetObject(volfindisobjid, OpenMode.ForWrite) as Autodesk.AutoCAD.DatabaseServices.Entity;
+                        Autodesk.AutoCAD.DatabaseServices.ObjectId solidId = new Autodesk.AutoCAD.DatabaseServices.ObjectId(solidIds.Last().AsOldId());
+                        Autodesk.AutoCAD.DatabaseServices.Entity entBeam = acTrans.GetObject(solidId, OpenMode.ForWrite) as Autodesk.AutoCAD.DatabaseServices.Entity;
 
                         if (entBeam != null && entBeam is Solid3d)
                         {
-                            { Autodesk.AutoCAD.DatabaseServices.Solid3d objSolid3d = acTrans.GetObject(volfindisobjid, OpenMode.ForRead) as Autodesk.AutoCAD.DatabaseServices.Solid3d;
+                            { Autodesk.AutoCAD.DatabaseServices.Solid3d objSolid3d = acTrans.GetObject(solidId, OpenMode.ForRead) as Autodesk.AutoCAD.DatabaseServices.Solid3d;
                                 Autodesk.AutoCAD.DatabaseServices.Solid3dMassProperties MassPrp = objSolid3d.MassProperties;
 
                                 ArrayCache[s][10] = MassPrp.Volume.ToString(CultureInfo.InvariantCulture);
