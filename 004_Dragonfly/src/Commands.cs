@@ -18,12 +18,12 @@ namespace Dragonfly
 
                 doc.Editor.WriteMessage("\nDragonfly 2025 by OblaLia.rocks, flying back in time, finding the latest updated drawings for the period traveled.");
 
-                PromptStringOptions who = new PromptStringOptions("")
+                PromptStringOptions flyBackOptions = new PromptStringOptions("")
                 {
                     DefaultValue = "00:15",
                     Message = "\nHow long would you like to fly back? (HH:mm) "
                 };
-                string howLongAgo = doc.Editor.GetString(who).StringResult;
+                string howLongAgo = doc.Editor.GetString(flyBackOptions).StringResult;
                 HostApplicationServices ha = HostApplicationServices.Current;
                 if(ha.FindFile(doc.Name, doc.Database, FindFileHint.Default) != null)
                 {
@@ -42,11 +42,11 @@ namespace Dragonfly
                             }
                             DateTime current = DateTime.Now;
                             TimeSpan flyback = TimeSpan.Parse(howLongAgo);
-                            var prevt = current - flyback;
+                            var flownBackTo = current - flyback;
                             string[] lessOrEqualFiles = new string[dwgs.Length];
                             for (int i = 0; i < dwgs.Length; i++)
                             {
-                                if (prevt < lastModification[i])
+                                if (flownBackTo < lastModification[i])
                                 {
                                     lessOrEqualFiles[i] = dwgs[i];
                                 }                            
@@ -76,7 +76,7 @@ namespace Dragonfly
                 }
                 else
                 {
-                    doc.Editor.WriteMessage($"\nCould not resolve the Documents' Path, please save the drawing first and run the shop drawings second.");
+                    doc.Editor.WriteMessage("\nCould not resolve the Documents' Path, please save the drawing first and run the shop drawings second.");
                     return;
                 }
                 doc.Editor.WriteMessage("\nFinished Dragonfly looking for associated drawings.\n");
