@@ -10,7 +10,7 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.ApplicationServices;
-using doc = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 namespace Flamingo_Flamingo
 {
     public class Flamingo : IRule
@@ -31,7 +31,7 @@ namespace Flamingo_Flamingo
 
         private string coreBlockName = "Flamingo";
 
-        private int textHeight = (int)25;
+        private int textHeight = 25;
 
         private string freeText = "";
 
@@ -128,7 +128,7 @@ namespace Flamingo_Flamingo
             blockLayerName = "_FlamingoLayer";
             colInd = 1;
             coreBlockName = "Flamingo";
-            textHeight = (int)25;
+            textHeight = 25;
             freeText = "";
         }
 
@@ -136,8 +136,8 @@ namespace Flamingo_Flamingo
         {
             try
             {
-                Editor ed = doc.DocumentManager.MdiActiveDocument.Editor;
-                Document acDoc = doc.DocumentManager.MdiActiveDocument;
+                Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
+                Document acDoc = Application.DocumentManager.MdiActiveDocument;
                 Database db = acDoc.Database;
 
 
@@ -159,8 +159,7 @@ namespace Flamingo_Flamingo
 
                 using (ViewTableRecord view = ed.GetCurrentView())
                 {
-                    Matrix3d matOne = new Matrix3d();
-                    matOne = Matrix3d.Rotation(-view.ViewTwist, view.ViewDirection, view.Target) * Matrix3d.PlaneToWorld(view.ViewDirection);
+                    Matrix3d matOne = Matrix3d.Rotation(-view.ViewTwist, view.ViewDirection, view.Target) * Matrix3d.PlaneToWorld(view.ViewDirection);
 
 
                     var joint = DatabaseManager.Open(JointId) as IJoint;
@@ -168,12 +167,12 @@ namespace Flamingo_Flamingo
 
                     IEnumerable<FilerObject> inputs = joint.InputObjects;
 
-                    FilerObject[] output2 = inputs.ToArray();
+                    FilerObject[] inputObjects = inputs.ToArray();
 
-                    for (int ii = 0; ii < output2.Length; ii++)
+                    for (int ii = 0; ii < inputObjects.Length; ii++)
                     {
 
-                        Beam myBeam = output2[ii] as Beam;
+                        Beam myBeam = inputObjects[ii] as Beam;
                         Point3d center = new Point3d(myBeam.CenterPoint.x, myBeam.CenterPoint.y, myBeam.CenterPoint.z);
                         Autodesk.AdvanceSteel.Geometry.Point3d minPt = new Autodesk.AdvanceSteel.Geometry.Point3d();
                         Autodesk.AdvanceSteel.Geometry.Vector3d xAxi = new Autodesk.AdvanceSteel.Geometry.Vector3d();
@@ -320,17 +319,12 @@ namespace Flamingo_Flamingo
                                 blockReference.AttributeCollection.AppendAttribute(attRef1);
                                 trans.AddNewlyCreatedDBObject(attRef1, true);
 
-                                Entity tzee = blockReference;
+                                blockReference.TransformBy(matOne);
+                                Matrix3d tMat = Matrix3d.Displacement(new Vector3d(center.X, center.Y, center.Z + offSet));
 
-                                tzee.TransformBy(matOne);
-                                Matrix3d tMat;
+                                blockReference.TransformBy(tMat);
 
-                                tMat = new Matrix3d();
-                                tMat = Matrix3d.Displacement(new Vector3d(center.X, center.Y, center.Z + offSet));
-
-                                tzee.TransformBy(tMat);
-
-                                tzee.Layer = blockLayerName;
+                                blockReference.Layer = blockLayerName;
                             }
                             trans.Commit();
                         }
@@ -352,26 +346,26 @@ namespace Flamingo_Flamingo
                         if (slr.Status != PromptStatus.OK)
                         { ed.WriteMessage("\nNo Flamingo(s) found to update!"); return; }
 
-                        ObjectId[] idsRectangle = slr.Value.GetObjectIds();
+                        ObjectId[] tagIds = slr.Value.GetObjectIds();
 
-                        ed.WriteMessage("\nFlamingo(s) found to update: " + idsRectangle.Length.ToString());
+                        ed.WriteMessage("\nFlamingo(s) found to update: " + tagIds.Length.ToString());
 
-                        for (int ii = 0; ii < idsRectangle.Length; ii++)
+                        for (int ii = 0; ii < tagIds.Length; ii++)
                         {
-                            Entity ent = att.GetObject(idsRectangle[ii], OpenMode.ForWrite) as Entity;
+                            Entity ent = att.GetObject(tagIds[ii], OpenMode.ForWrite) as Entity;
                             if (ent != null)
                             {
-                                BlockReference tzee = ent as BlockReference;
-                                if (tzee != null)
+                                BlockReference blockRef = ent as BlockReference;
+                                if (blockRef != null)
                                 {
-                                    string tBlkName = tzee.Name;
+                                    string tBlkName = blockRef.Name;
                                     int posIndx = tBlkName.IndexOf("__");
                                     if (posIndx < 0) continue;
                                     tBlkName = tBlkName.Substring(0, posIndx);
 
                                     if (tBlkName == coreBlockName)
                                     {
-                                        foreach (ObjectId tAttRef in tzee.AttributeCollection)
+                                        foreach (ObjectId tAttRef in blockRef.AttributeCollection)
                                         {
                                             DBObject acObj = att.GetObject(tAttRef, OpenMode.ForRead);
                                             AttributeReference tAtt = acObj as AttributeReference;
@@ -392,10 +386,7 @@ namespace Flamingo_Flamingo
                                                     for (int jj = 0; jj < getdataMat.Length; jj++)
                                                     { data2Mat[jj] = double.Parse(getdataMat[jj], CultureInfo.InvariantCulture); }
 
-                                                    Matrix3d matOneIn;
-                                                        
-                                                    matOneIn = new Matrix3d();
-                                                    matOneIn = new Matrix3d(data2Mat);
+                                                    Matrix3d matOneIn = new Matrix3d(data2Mat);
                                                    
 
                                                     tAtt.Invisible = true;
@@ -408,10 +399,7 @@ namespace Flamingo_Flamingo
 
                                                     Point3d ptOne = poiCol[0];
 
-                                                    Matrix3d tMat;
-
-                                                    tMat = new Matrix3d();
-                                                    tMat = Matrix3d.Displacement(new Vector3d(ptOne.X, ptOne.Y, ptOne.Z));
+                                                    Matrix3d tMat = Matrix3d.Displacement(new Vector3d(ptOne.X, ptOne.Y, ptOne.Z));
 
                                                     ent.TransformBy(tMat.Inverse());
 
