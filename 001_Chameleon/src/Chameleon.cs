@@ -6,7 +6,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AdvanceSteel.DocumentManagement;
 using cadaccess = Autodesk.AdvanceSteel.CADAccess; //Advance Steel .NET API database entities
 using Am = Autodesk.AdvanceSteel.Modelling;
-using Acns = Autodesk.AdvanceSteel.CADAccess;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AdvanceSteel.Contract;
 using Autodesk.AutoCAD.EditorInput;
@@ -169,7 +168,7 @@ namespace Chameleon
 
                                                     if (System.IO.File.Exists(detailsFileName))
                                                     {
-                                                        Document detailDoc = dwgDocs.Open(detailsFileName, false);
+                                                        dwgDocs.Open(detailsFileName, false);
                                                         fileAlreadyOpen = true;
                                                     }
                                                     else
